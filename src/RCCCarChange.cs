@@ -22,9 +22,22 @@ public class RCCCarChange : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		if (activeObject) {
+			mainCamera.transform.position = activeObject.transform.position + cameraOffset;
+		}
 	}
 
 	void OnGUI(){
+		if (!selectScreen)
+			return;
+		for (int i = 0; i < objects.Length; i++) {
+			if (GUI.Button (new Rect (20, 20 + 40 * i, 160, 30), objects[i].name)) {
+				activeObjectIdx = i;
+				activeObject = objects[i];
+				for (int j = 0; j < objects.Length; j++)
+					objects[j].SetActive (j == i);
+				selectScreen = false;
+			}
+		}
 	}
 }

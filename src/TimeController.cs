@@ -148,6 +148,7 @@ public class TimeController : MonoBehaviour {
 			}
 		}
 		if (timeToCompleteLevel >= 0 && !isGamePaused) {
+						timeToCompleteLevel -= Time.deltaTime;
 				}
 		// isTimeOver latches, so the failure dialog opens once instead of on every frame after the
 		// time goes negative.

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class targetpod : MonoBehaviour {
+
+	public static int targetCounter;
+}

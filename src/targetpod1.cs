@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class targetpod1 : MonoBehaviour {
+
+	public static int targetCounter;
+}
