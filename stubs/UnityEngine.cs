@@ -149,8 +149,9 @@ namespace UnityEngine {
 			Vector3 d = direction.normalized;
 			foreach (BoxCollider box in Engine.Boxes()) {
 				float near = 0, far = maxDistance;
+				Vector3 min = box.min, max = box.max;
 				for (int k = 0; k < 3; k++) {
-					float a = (box.min[k] - origin[k]) / d[k], b = (box.max[k] - origin[k]) / d[k];
+					float a = (min[k] - origin[k]) / d[k], b = (max[k] - origin[k]) / d[k];
 					if (float.IsNaN(a) || float.IsNaN(b)) { near = float.NaN; break; }
 					near = Math.Max(near, Math.Min(a, b));
 					far = Math.Min(far, Math.Max(a, b));
@@ -317,11 +318,12 @@ namespace UnityEngine {
 		// Boxes that start or stop overlapping, one of them under a Rigidbody, tell both objects.
 		static void Collide () {
 			List<BoxCollider> boxes = Boxes();
+			Vector3[] min = boxes.Select(b => b.min).ToArray(), max = boxes.Select(b => b.max).ToArray();
 			for (int i = 0; i < boxes.Count; i++)
 				for (int j = i + 1; j < boxes.Count; j++) {
 					BoxCollider a = boxes[i], b = boxes[j];
 					bool now = (a.GetComponentInParent<Rigidbody>() || b.GetComponentInParent<Rigidbody>())
-						&& Enumerable.Range(0, 3).All(k => a.min[k] < b.max[k] && b.min[k] < a.max[k]);
+						&& Enumerable.Range(0, 3).All(k => min[i][k] < max[j][k] && min[j][k] < max[i][k]);
 					if (now == touching.Contains((a, b))) continue;
 					string message = now ? "OnCollisionEnter" : "OnCollisionExit";
 					if (now) touching.Add((a, b)); else touching.Remove((a, b));
