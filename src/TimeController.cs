@@ -25,6 +25,7 @@ public class TimeController : MonoBehaviour {
 	public static bool activeEnemies3;
 	public static bool heliIsCrashed;
 	public static int enemyCounter,carLife = 5;
+	private bool isLevelComplete;
 	/// <summary>
 	/// Indexed by Application.loadedLevel. Every scene index that uses this component needs an
 	/// entry, or Start and the label in Update throw IndexOutOfRangeException.
@@ -89,40 +90,42 @@ public class TimeController : MonoBehaviour {
 
 
 		// Kill targets per scene: 1 for scenes 3-5, 6 for scenes 7-9, 7 for scene 10, 8 for scene
-		// 11 and 10 for scene 12. Other scenes have no kill-based win here.
+		// 11 and 10 for scene 12. Other scenes have no kill-based win here. isLevelComplete latches,
+		// so levelComplete starts once.
 		if (Application.loadedLevel == 3 || Application.loadedLevel == 4 || Application.loadedLevel == 5) {
-						if (enemyCounter >= 1) {
+						if (enemyCounter >= 1 && !isLevelComplete) {
 								StartCoroutine ("levelComplete");
 						}
 				}
 
 		if ( Application.loadedLevel == 7 || Application.loadedLevel == 8 || Application.loadedLevel == 9) {
-						if (enemyCounter >= 6) {
+						if (enemyCounter >= 6 && !isLevelComplete) {
 								StartCoroutine ("levelComplete");
 						}
 				}
 		if (Application.loadedLevel == 10) 
 		{	
-			if (enemyCounter >= 7) 
+			if (enemyCounter >= 7 && !isLevelComplete) 
 			{
 				StartCoroutine ("levelComplete");
 			}
 		}	
 		if (Application.loadedLevel == 11) 
 		{	
-			if (enemyCounter >= 8) 
+			if (enemyCounter >= 8 && !isLevelComplete) 
 			{
 				StartCoroutine ("levelComplete");
 			}
 		}
 		if (Application.loadedLevel == 12) 
 		{	
-			if (enemyCounter >= 10) 
+			if (enemyCounter >= 10 && !isLevelComplete) 
 			{
 				StartCoroutine ("levelComplete");
 			}
 		}
 		if (heliIsCrashed) {
+						heliIsCrashed = false;
 						StartCoroutine ("Dai_Fail");
 				}
 
@@ -267,6 +270,7 @@ public class TimeController : MonoBehaviour {
 
 	IEnumerator levelComplete () 
 	{		
+		isLevelComplete = true;
 		yield return  new WaitForSeconds(1);
 		
 		// Freezing happens only after the 1s wait, because a scaled-time wait never ends while

@@ -43,7 +43,7 @@ public class bottomRaycast : MonoBehaviour {
 			
 			if (hit.collider.tag == "crash") 
 			{
-				// TimeController reads this flag each frame and starts its own failure coroutine.
+				// TimeController takes this flag, clearing it, and starts its own failure coroutine once.
 				TimeController.heliIsCrashed = true;
 				Dead();
 			}
@@ -62,12 +62,12 @@ public class bottomRaycast : MonoBehaviour {
 				joy1.SetActive(false);
 				joy2.SetActive(false);
 				sniper.SetActive(true);
-				// activator lets only the first landing in the level switch its enemies to
-				// charterstop. A later landing on the other pad still opens the sniper view but
-				// leaves ene4 to ene6 unchanged.
+				// activator lets one landing switch its pad's enemies to charterstop;
+				// activateAnemy sets it again 2s later, for the other pad's landing.
 				if(activator)
 				{
 					activator = false;
+					StartCoroutine("activateAnemy");
 					if(ene1)
 					{
 
@@ -107,6 +107,7 @@ public class bottomRaycast : MonoBehaviour {
 				if(activator)
 				{
 					activator = false;
+					StartCoroutine("activateAnemy");
 					if(ene4)
 					{						
 						ene4.GetComponent<charterscript2>().enabled = false;

@@ -63,6 +63,9 @@ public class JobTests {
 		Run("wait 1");
 		Assert.True(Active("dialogSuccess"));
 		Assert.Equal(0, Time.timeScale);
+		Obj("dialogSuccess").SetActive(false);
+		Run("wait 1", "click 750 440", "press Resume", "wait 1.1");
+		Assert.False(Active("dialogSuccess"));
 	}
 
 	[Theory]
@@ -238,6 +241,7 @@ public class JobTests {
 
 	[Fact]
 	public void HelicopterCrashFailsASecondLater () {
+		StringWriter log = Log();
 		Run("level 13", "move heli -30 11 -50", "wait 0.04");
 		Assert.Null(Obj("heli"));
 		Assert.NotEqual(Vector3.zero, Get<Rigidbody>("Effect(Clone)").angularVelocity);
@@ -245,20 +249,21 @@ public class JobTests {
 		Run("wait 1.1");
 		Assert.True(Active("dialogFailed"));
 		Assert.Equal(0, Time.timeScale);
+		Assert.Single(log.ToString().Split('\n'), l => l == "it is called......");
 	}
 
 	[Fact]
-	public void HelicopterLandingOpensTheSniperViewAndSendsTheFirstPadsEnemies () {
+	public void HelicopterLandingOpensTheSniperViewAndSendsEachPadsEnemies () {
 		Run("level 13", "move heli 0 2 -50", "wait 0.04");
 		Assert.False(Get<RadarSystem>("radar").enabled || Active("joy1") || Active("joy2"));
 		Assert.True(Active("sniperUI0") && Active("sniperUI1") && Active("sniper") && TimeController.sniperIsOn);
 		Assert.Equal(45, Obj("heli").transform.eulerAngles.y, 3);
 		Assert.True(Get<charterstop>("ene1").enabled && Get<charterstop>("ene3").enabled);
 		Assert.Equal("run", Playing("ene2"));
-		Run("move heli 30 2 -50", "wait 0.04");
+		Run("wait 2", "move heli 30 2 -50", "wait 0.04");
 		Assert.Equal(135, Obj("heli").transform.eulerAngles.y, 3);
-		Assert.False(Get<charterstop>("ene4").enabled);
-		Assert.Null(Playing("ene4"));
+		Assert.True(Get<charterstop>("ene4").enabled);
+		Assert.Equal("run", Playing("ene6"));
 	}
 
 	[Fact]
