@@ -9,8 +9,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each plays the example's scene through Program.Run, as typed commands would, and reads the objects.
-public class JobTests {
-	static JobTests () { Program.Boot(); }
+public class GameTests {
+	static GameTests () { Program.Boot(); }
 
 	static string Run (params string[] lines) {
 		string screen = null;
