@@ -14,7 +14,7 @@ public class VehicleCollisionDetecter : MonoBehaviour {
 	public static float distance;
 	public int lifeCount;
 	private bool isCollided;
-	private int tag;
+	private int traficCarNumber;
 	public TextMesh levelFailComment;
 	public GameObject robot,robot2,robot3,carcamera,gas,back,handBrake,right,left,btnRobo,roboPath,healthBar,Enemy;
 	public GameObject[] traficCars = new GameObject[0];
@@ -64,8 +64,8 @@ public class VehicleCollisionDetecter : MonoBehaviour {
 			col.transform.GetComponentInParent<charterscript2>().enabled = false;
 			// This value is read 3s later as a 1-based index into traficCars, so traffic cars need
 			// values from 1 to traficCars.Length. A second traffic hit within 3s replaces it.
-			tag = col.collider.GetComponentInParent<charterscript2>().tag;
-			print ("trafic car collided" + tag);
+			traficCarNumber = col.collider.GetComponentInParent<charterscript2>().tag;
+			print ("trafic car collided" + traficCarNumber);
 			
 			StartCoroutine("addCharterScripttoTraficCar");
 		}
@@ -186,7 +186,7 @@ public class VehicleCollisionDetecter : MonoBehaviour {
 	}
 	IEnumerator addCharterScripttoTraficCar(){
 		yield return new WaitForSeconds(3);
-		traficCars[tag-1].GetComponent<charterscript2>().enabled = true;
+		traficCars[traficCarNumber-1].GetComponent<charterscript2>().enabled = true;
 	}	
 	IEnumerator addCharterScriptToRobot(GameObject robot){
 		yield return new WaitForSeconds(3);
