@@ -181,7 +181,7 @@ public class LevelStart : MonoBehaviour {
 		audio.PlayOneShot(punchSound);
 		yield return new WaitForSeconds(3);
 		// After 3 s the car snaps to carPoint's world position, with no motion in between.
-		car.transform.position = new Vector3(carPoint.transform.position.x , carPoint.transform.position.y , carPoint.transform.position.z);
+		car.transform.position = carPoint.transform.position;
 		ene2.GetComponent<charterscript2>().enabled = false ;
 	}
 	
@@ -432,7 +432,7 @@ public class LevelStart : MonoBehaviour {
 		iTween.RotateTo(car,iTween.Hash("rotation",new Vector3(0,0,0),"time",3,"islocal",true));
 		// This snap comes at the end of a 28 s sequence. The car rotation started above runs for
 		// another 3 s after the coroutine returns.
-		ene3.transform.position = new Vector3(carPoint.transform.position.x , carPoint.transform.position.y , carPoint.transform.position.z);
+		ene3.transform.position = carPoint.transform.position;
 	}
 	
 	IEnumerator level10Ani()

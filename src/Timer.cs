@@ -30,8 +30,7 @@ public class Timer : MonoBehaviour {
 	void Update(){
 		if (Toggle()) {    				
 				} else {
-						int time1 = (int)seconds;
-						TM.text = time1 + "Seconds";
+						TM.text = (int)seconds + "Seconds";
 				}
 	}
 		

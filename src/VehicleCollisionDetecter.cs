@@ -87,7 +87,7 @@ public class VehicleCollisionDetecter : MonoBehaviour {
 			col.transform.parent.gameObject.SetActive(false);
 			
 			robot.SetActive(true);
-			robot.transform.position = new Vector3(col.transform.position.x,col.transform.position.y,col.transform.position.z);
+			robot.transform.position = col.transform.position;
 			robot.transform.rotation = col.transform.parent.rotation;
 
 			
@@ -104,7 +104,7 @@ public class VehicleCollisionDetecter : MonoBehaviour {
 			col.transform.parent.gameObject.SetActive(false);
 			robot2.tag = "Enemy";
 			
-			robot2.transform.position = new Vector3(col.transform.position.x,col.transform.position.y,col.transform.position.z);
+			robot2.transform.position = col.transform.position;
 			robot2.transform.rotation = col.transform.parent.rotation;
 			
 			
@@ -115,7 +115,7 @@ public class VehicleCollisionDetecter : MonoBehaviour {
 			col.transform.parent.gameObject.SetActive(false);
 			
 			robot3.SetActive(true);
-			robot3.transform.position = new Vector3(col.transform.position.x,col.transform.position.y,col.transform.position.z);
+			robot3.transform.position = col.transform.position;
 			robot3.transform.rotation =col.transform.parent.rotation;
 			
 			

@@ -35,10 +35,10 @@ public class bottomRaycast : MonoBehaviour {
 
 		// Scaling by 2 only lengthens the debug line; the cast itself stops at 3 units.
 		Vector3 fwd = transform.TransformDirection(Vector3.down*2);
-		Debug.DrawRay(transform.position + new Vector3(frontoffSets.x,frontoffSets.y,frontoffSets.z), fwd, Color.red);
+		Debug.DrawRay(transform.position + frontoffSets, fwd, Color.red);
 
 		
-		if (Physics.Raycast (transform.position  + new Vector3(frontoffSets.x,frontoffSets.y,frontoffSets.z) , fwd, out hit, 3)) 
+		if (Physics.Raycast (transform.position  + frontoffSets , fwd, out hit, 3)) 
 		{
 			
 			if (hit.collider.tag == "crash") 
