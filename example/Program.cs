@@ -13,8 +13,8 @@ public static class Program {
 
 	public static void Boot () {
 		Application.platform = RuntimePlatform.Android;
-		UnityEngine.Screen.width = 800;
-		UnityEngine.Screen.height = 480;
+		Screen.width = 800;
+		Screen.height = 480;
 		Application.build = Scene.Build;
 	}
 

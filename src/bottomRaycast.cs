@@ -34,11 +34,11 @@ public class bottomRaycast : MonoBehaviour {
 	
 
 		// Scaling by 2 only lengthens the debug line; the cast itself stops at 3 units.
-		Vector3 fwd = transform.TransformDirection(Vector3.down*2);
-		Debug.DrawRay(transform.position + frontoffSets, fwd, Color.red);
+		Vector3 down = transform.TransformDirection(Vector3.down*2);
+		Debug.DrawRay(transform.position + frontoffSets, down, Color.red);
 
 		
-		if (Physics.Raycast (transform.position  + frontoffSets , fwd, out hit, 3)) 
+		if (Physics.Raycast (transform.position  + frontoffSets , down, out hit, 3)) 
 		{
 			
 			if (hit.collider.tag == "crash") 
